@@ -1,0 +1,82 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Fills in missing saved keys, then shows totals and records.
+/// </summary>
+public class RestartScript : MonoBehaviour {
+	public Text TotalText;
+	public Text HighscoreText;
+
+	// Use this for initialization
+	void Start() {
+		SetDefaults ();
+		if (!PlayerPrefs.HasKey("currentSkin")) {
+			PlayerPrefs.SetString("currentSkin", "default");
+		}
+		TotalText.text = "Total:\n" + PlayerPrefs.GetFloat("totalMeters").ToString() + " m\n " + PlayerPrefs.GetFloat("totalCoins").ToString();
+		HighscoreText.text = "Highscore:\n" + PlayerPrefs.GetFloat("maxMeters").ToString() + " m\n" + PlayerPrefs.GetFloat("maxCoins").ToString() + " ";
+	}
+
+	// Update is called once per frame
+	void Update() {
+
+	}
+
+	/// <summary>
+	/// Writes only keys that are absent, so stored progress is kept. ach_gl starts at 1, ach_loc at
+	/// -1, and the rest at 0.
+	/// </summary>
+	void SetDefaults() {
+		if (!PlayerPrefs.HasKey("currentSkin")) {
+			PlayerPrefs.SetString("currentSkin", "default");
+		}
+		if (!PlayerPrefs.HasKey("meters")) {
+			PlayerPrefs.SetFloat("meters", 0);
+		}
+		if (!PlayerPrefs.HasKey("coins")) {
+			PlayerPrefs.SetFloat("coins", 0);
+		}
+		if (!PlayerPrefs.HasKey("maxMeters")) {
+			PlayerPrefs.SetFloat("maxMeters", 0);
+		}
+		if (!PlayerPrefs.HasKey("maxCoins")) {
+			PlayerPrefs.SetFloat("maxCoins", 0);
+		}
+		if (!PlayerPrefs.HasKey("totalMeters")) {
+			PlayerPrefs.SetFloat("totalMeters", 0);
+		}
+		if (!PlayerPrefs.HasKey("totalCoins")) {
+			PlayerPrefs.SetFloat("totalCoins", 0);
+		}
+		if (!PlayerPrefs.HasKey("ach_gl")) {
+			PlayerPrefs.SetFloat("ach_gl", 1);
+		}
+		if (!PlayerPrefs.HasKey("ach_loc")) {
+			PlayerPrefs.SetFloat("ach_loc", -1);
+		}
+		if (!PlayerPrefs.HasKey("balalaikasTotal")) {
+			PlayerPrefs.SetFloat("balalaikasTotal", 0);
+		}
+		if (!PlayerPrefs.HasKey("matreshkasTotal")) {
+			PlayerPrefs.SetFloat("matreshkasTotal", 0);
+		}
+		if (!PlayerPrefs.HasKey("playsTotal")) {
+			PlayerPrefs.SetFloat("playsTotal", 0);
+		}
+		if (!PlayerPrefs.HasKey("skyBottlesTotal")) {
+			PlayerPrefs.SetFloat("skyBottlesTotal", 0);
+		}
+		if (!PlayerPrefs.HasKey("hellBottlesTotal")) {
+			PlayerPrefs.SetFloat("hellBottlesTotal", 0);
+		}
+		if (!PlayerPrefs.HasKey("deathBottlesTotal")) {
+			PlayerPrefs.SetFloat("deathBottlesTotal", 0);
+		}
+		// Caps ach_gl at 127. Whenever the cap is applied, ach_loc is set to 30 as well.
+		if (PlayerPrefs.GetFloat("ach_gl") > 127) {
+			PlayerPrefs.SetFloat("ach_gl", 127);
+			PlayerPrefs.SetFloat("ach_loc", 30);
+		}
+	}
+}
