@@ -80,8 +80,8 @@ public class LevelGenerator : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (PlayerPosition.x >= PlatformPosition.x) {
-			// With int arguments the upper bound is excluded, so number is 0, 1 or 2.
-			number = Random.Range(0, 3);
+			// With int arguments the upper bound is excluded, so number is 0, 1, 2 or 3.
+			number = Random.Range(0, 4);
 			if (number == 0) {
 				BufGO = Instantiate(SmallPlatforms[(int)mode + 1]);
 			}
@@ -104,11 +104,11 @@ public class LevelGenerator : MonoBehaviour {
 		}
 
 		if (BearPosition.x <= PlayerPosition.x) {
-			enableBear = Random.Range(0f, 4f);
+			enableBear = Random.Range(0, 4);
 			// Bears appear only on earth. When none is spawned the marker stays put, so a new roll
 			// happens next frame.
 			if (enableBear != 3 && mode == 0) {
-				bearNumber = Random.Range(0f, 2f);
+				bearNumber = Random.Range(0, 2);
 				if (bearNumber == 0)
 					BufGO = Instantiate(Bear);
 				else BufGO = Instantiate(HatBear);

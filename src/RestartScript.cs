@@ -55,23 +55,23 @@ public class RestartScript : MonoBehaviour {
 		if (!PlayerPrefs.HasKey("ach_loc")) {
 			PlayerPrefs.SetFloat("ach_loc", -1);
 		}
-		if (!PlayerPrefs.HasKey("balalaikasTotal")) {
-			PlayerPrefs.SetFloat("balalaikasTotal", 0);
+		if (!PlayerPrefs.HasKey("totalBalalaikas")) {
+			PlayerPrefs.SetFloat("totalBalalaikas", 0);
 		}
-		if (!PlayerPrefs.HasKey("matreshkasTotal")) {
-			PlayerPrefs.SetFloat("matreshkasTotal", 0);
+		if (!PlayerPrefs.HasKey("totalMatreshkas")) {
+			PlayerPrefs.SetFloat("totalMatreshkas", 0);
 		}
 		if (!PlayerPrefs.HasKey("playsTotal")) {
 			PlayerPrefs.SetFloat("playsTotal", 0);
 		}
-		if (!PlayerPrefs.HasKey("skyBottlesTotal")) {
-			PlayerPrefs.SetFloat("skyBottlesTotal", 0);
+		if (!PlayerPrefs.HasKey("totalSkyBottles")) {
+			PlayerPrefs.SetFloat("totalSkyBottles", 0);
 		}
-		if (!PlayerPrefs.HasKey("hellBottlesTotal")) {
-			PlayerPrefs.SetFloat("hellBottlesTotal", 0);
+		if (!PlayerPrefs.HasKey("totalHellBottles")) {
+			PlayerPrefs.SetFloat("totalHellBottles", 0);
 		}
-		if (!PlayerPrefs.HasKey("deathBottlesTotal")) {
-			PlayerPrefs.SetFloat("deathBottlesTotal", 0);
+		if (!PlayerPrefs.HasKey("totalDeathBottles")) {
+			PlayerPrefs.SetFloat("totalDeathBottles", 0);
 		}
 		// Caps ach_gl at 127. Whenever the cap is applied, ach_loc is set to 30 as well.
 		if (PlayerPrefs.GetFloat("ach_gl") > 127) {

@@ -25,9 +25,8 @@ public class ResultLoadingScript : MonoBehaviour {
 
 	/// <summary>
 	/// Picks the Russian form of "bottle" from the last two digits. 5–20 gives бутылок; otherwise a
-	/// last digit of 2–4 gives бутылки, 5–9 gives бутылок and 1 gives бутылку. For example, 21
-	/// gives бутылку, 112 бутылок and 23 бутылки. A last digit of 0 outside 5–20 returns an empty
-	/// string.
+	/// last digit of 2–4 gives бутылки, 5–9 or 0 gives бутылок and 1 gives бутылку. For example, 21
+	/// gives бутылку, 112 бутылок, 23 бутылки and 30 бутылок.
 	/// </summary>
 	private string GetBottleName(float num) {
 		float tenSys = num % 100;
@@ -37,7 +36,7 @@ public class ResultLoadingScript : MonoBehaviour {
 			change = " бутылок";
 		} else if (difrSys > 1 && difrSys < 5) {
 			change = " бутылки";
-		} else if (difrSys > 4) {
+		} else if (difrSys > 4 || difrSys == 0) {
 			change = " бутылок";
 		} else if (difrSys == 1) {
 			change = " бутылку";
