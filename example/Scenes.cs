@@ -109,15 +109,15 @@ public static class Scenes {
 		LevelGenerator generator = cam.AddComponent<LevelGenerator>();
 		generator.player = player;
 		generator.Camera = cam;
-		generator.SmallPlatforms = Platforms("small", 2);
-		generator.BigPlatforms = Platforms("big", 4);
-		generator.DoublePlatforms = Platforms("double", 6);
-		generator.TriplePlatforms = Platforms("triple", 8);
+		generator.SmallPlatforms = Platforms("small", 1.5f, 1);
+		generator.BigPlatforms = Platforms("big", 3, 1);
+		generator.DoublePlatforms = Platforms("double", 1.5f, 2);
+		generator.TriplePlatforms = Platforms("triple", 1.5f, 3);
 		generator.Grounds = new[] { Engine.Prefab(Ground()) };
 		generator.Bottles = Array.ConvertAll(new[] { "Bottle", "Bottle", "HeavenBottle", "HellBottle", "EarthBottle", "deathbottle" }, tag => Engine.Prefab(Box(tag, tag, -0.5f, 0.4f, 0.6f)));
 		generator.Powerups = Array.ConvertAll(new[] { "balalaika", "matreshka" }, tag => Engine.Prefab(Box(tag, tag, -0.46f, 0.5f, 0.6f)));
-		generator.Bear = Engine.Prefab(Box("Bear", "Enemy", -0.4f, 1, 1.2f));
-		generator.HatBear = Engine.Prefab(Box("HatBear", "Enemy", -0.4f, 1, 1.2f));
+		generator.Bear = Engine.Prefab(Box("Bear", "Enemy", -0.4f, 0.8f, 0.6f, 0.3f));
+		generator.HatBear = Engine.Prefab(Box("HatBear", "Enemy", -0.4f, 0.8f, 0.6f, 0.3f));
 
 		PauseScript pause = cam.AddComponent<PauseScript>();
 		pause.player = player.transform;
@@ -174,13 +174,19 @@ public static class Scenes {
 		return ground;
 	}
 
-	// One platform a world, at index mode + 1: hell, earth, sky. At y 0 the surface is at -0.2; as
-	// the floor of sky and hell, at y -0.7851, it is near the ground's.
-	static GameObject[] Platforms(string kind, float width) {
+	// One platform a world, at index mode + 1: hell, earth, sky; double and triple ones have more
+	// levels above. At y 0 the surface is at -0.2; as the floor of sky and hell, at y -0.7851, it is
+	// near the ground's.
+	static GameObject[] Platforms(string kind, float width, int levels) {
 		return Array.ConvertAll(new[] { "hell", "earth", "sky" }, world => {
-			GameObject platform = Engine.Prefab(Box(kind + " " + world, kind + "_" + world, 0, width, 0.5f, 0.45f));
+			GameObject platform = Box(kind + " " + world, kind + "_" + world, 0, width, 0.5f, 0.45f);
 			platform.layer = GroundLayer;
-			return platform;
+			for (int level = 1; level < levels; level++) {
+				GameObject part = Box("level", "Untagged", 1.2f * level, width, 0.5f, 0.45f);
+				part.layer = GroundLayer;
+				part.transform.parent = platform.transform;
+			}
+			return Engine.Prefab(platform);
 		});
 	}
 }

@@ -150,11 +150,11 @@ namespace UnityEngine {
 		public static string scene;
 		public static bool quit;
 		internal static string next;
-		internal static float time;
+		internal static double time;
 		internal static HashSet<string> pressed = new HashSet<string>();
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<GameObject> destroyed = new List<GameObject>();
-		internal static readonly List<(MonoBehaviour script, string method, float at)> timers = new List<(MonoBehaviour, string, float)>();
+		internal static readonly List<(MonoBehaviour script, string method, double at)> timers = new List<(MonoBehaviour, string, double)>();
 
 		// The active objects of the scene.
 		public static List<GameObject> Objects() {
@@ -208,7 +208,7 @@ namespace UnityEngine {
 				}
 				Physics2D.Step();
 				time += 0.02f * Time.timeScale;
-				foreach (var timer in timers.Where(timer => timer.at <= time + 0.0001f).ToList()) {
+				foreach (var timer in timers.Where(timer => timer.at <= time + 0.0001).ToList()) {
 					timers.Remove(timer);
 					timer.script.Send(timer.method);
 				}
