@@ -48,11 +48,13 @@ public class JobTests : GameTest {
 	public void Menu_DefaultsAbsentKeys_KeepsPresentOnes_ShowsTotalsAndHighscore() {
 		PlayerPrefs.SetFloat("maxMeters", 42);
 		PlayerPrefs.SetFloat("totalCoins", 7);
+		PlayerPrefs.SetFloat("totalSkyBottles", 3);
 		Load("MenuScene");
 		Assert.Equal(42, PlayerPrefs.GetFloat("maxMeters"));
+		Assert.Equal(3, PlayerPrefs.GetFloat("totalSkyBottles"));
 		Assert.Equal(1, PlayerPrefs.GetFloat("ach_gl"));
 		Assert.Equal(-1, PlayerPrefs.GetFloat("ach_loc"));
-		Assert.All(new[] { "totalBalalaikas", "totalMatreshkas", "totalSkyBottles", "totalHellBottles", "totalDeathBottles" }, key => Assert.True(PlayerPrefs.HasKey(key)));
+		Assert.All(new[] { "totalBalalaikas", "totalMatreshkas", "totalHellBottles", "totalDeathBottles" }, key => Assert.True(PlayerPrefs.HasKey(key)));
 		Assert.Equal("Total:\n0 m\n 7", Text("Total"));
 		Assert.Equal("Highscore:\n42 m\n0 ", Text("Highscore"));
 	}
