@@ -207,6 +207,17 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
+	public void Bear_DuringADeathBottleDrink_SavesTheRunOnce() {
+		Load("GameScene");
+		Place(Generator.Bottles[5]);
+		Frames(8);
+		Place(Generator.Bear);
+		Frames(20);
+		Assert.Equal("ResultScene", Engine.scene);
+		Assert.Equal(1, PlayerPrefs.GetFloat("totalDeathBottles"));
+	}
+
+	[Fact]
 	public void Falls_SkyToEarth_EarthToHell_HellEndsTheRun() {
 		Load("GameScene");
 		Engine.Frame("1");

@@ -135,14 +135,14 @@ namespace stuff
 
 			// A drink lasts 11 physics steps: 10 increments, then the step that ends it. A bottle
 			// picked up mid-drink does not restart the count. A death bottle only ends the run
-			// once the drink ends.
+			// once the drink ends, unless a bear has ended it already.
 			if (drink) {
 				if (drinkCounter < 10) {
 					drinkCounter += 1;
 				} else {
 					drink = false;
 					drinkCounter = 0;
-					if (dieAfterDrink) {
+					if (dieAfterDrink && alive) {
 						SaveData ();
 						SceneManager.LoadScene ("ResultScene");
 					}
