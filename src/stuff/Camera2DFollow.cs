@@ -17,7 +17,7 @@ namespace stuff {
 		public bool initialized;
 
 		private float m_OffsetZ;
-		private Vector3 m_CurrentVelocity;
+		private Vector3 m_NewPosition;
 		private Blur UICamBlur;
 
 		private LevelGenerator generator;
@@ -25,8 +25,8 @@ namespace stuff {
 		private GameObject[] UPbufTwo;
 		private GameObject[] UPbufThree;
 		private GameObject[] UPbufFour;
-		private Vector3 PCBOne;
-		private Vector3 PCBTwo;
+		private Vector3 playerPosition;
+		private Vector3 spawnPosition;
 
 		private void Start()
 		{
@@ -47,16 +47,15 @@ namespace stuff {
 		// Update is called once per frame
 		private void Update()
 		{
-			PlatformerCharacter2D PScript = player.GetComponent<PlatformerCharacter2D>();
 			// While paused, the camera stays where PauseScript put it.
-			if (!PScript.paused) {
-				m_CurrentVelocity = target.position;
+			if (!player.GetComponent<PlatformerCharacter2D>().paused) {
+				m_NewPosition = target.position;
 				// Height is fixed and x leads the target by 1.25. For example, a target at x 10
 				// puts the camera at 11.25.
-				m_CurrentVelocity.y = 0.25f;
-				m_CurrentVelocity.x += 1.25f;
-				m_CurrentVelocity.z = m_OffsetZ;
-				transform.position = m_CurrentVelocity;
+				m_NewPosition.y = 0.25f;
+				m_NewPosition.x += 1.25f;
+				m_NewPosition.z = m_OffsetZ;
+				transform.position = m_NewPosition;
 			}
 		}
 
@@ -118,49 +117,49 @@ namespace stuff {
 		}
 
 		private void ReplaceArray(GameObject[] sourceObjects, GameObject replaceObject, bool replace) {
-			foreach(GameObject Object in sourceObjects) {
+			foreach(GameObject sourceObject in sourceObjects) {
 				if (replace) {
-					Instantiate(replaceObject, Object.GetComponent<Transform>().position, Object.GetComponent<Transform>().rotation);
+					Instantiate(replaceObject, sourceObject.GetComponent<Transform>().position, sourceObject.GetComponent<Transform>().rotation);
 				}
 				// With replace false the objects are only destroyed and the passed prefab is not
 				// used.
-				Destroy(Object);
+				Destroy(sourceObject);
 			}
 		}
 
 		private void UpdateGround(float oldMode, float newMode) {
-			PCBOne = generator.PlayerTransform.position;
+			playerPosition = generator.PlayerTransform.position;
 			// Leaving earth removes the ground tiles and lays four big platforms 2.5 apart, from
 			// the player's x to x + 7.5, at the height LevelGenerator uses.
 			if (oldMode == 0 && newMode != 0) { //from Earth
 				UPbufOne = GameObject.FindGameObjectsWithTag("Platform");
 				ReplaceArray(UPbufOne, EarthBG, false);
-				PCBTwo = new Vector3(PCBOne.x, -0.7851f, 0);
-				Instantiate(generator.BigPlatforms[(int)newMode + 1], PCBTwo + new Vector3(0, 0, 0), Quaternion.identity);
-				Instantiate(generator.BigPlatforms[(int)newMode + 1], PCBTwo + new Vector3(2.5f, 0, 0), Quaternion.identity);
-				Instantiate(generator.BigPlatforms[(int)newMode + 1], PCBTwo + new Vector3(5, 0, 0), Quaternion.identity);
-				Instantiate(generator.BigPlatforms[(int)newMode + 1], PCBTwo + new Vector3(7.5f, 0, 0), Quaternion.identity);
+				spawnPosition = new Vector3(playerPosition.x, -0.7851f, 0);
+				Instantiate(generator.BigPlatforms[(int)newMode + 1], spawnPosition + new Vector3(0, 0, 0), Quaternion.identity);
+				Instantiate(generator.BigPlatforms[(int)newMode + 1], spawnPosition + new Vector3(2.5f, 0, 0), Quaternion.identity);
+				Instantiate(generator.BigPlatforms[(int)newMode + 1], spawnPosition + new Vector3(5, 0, 0), Quaternion.identity);
+				Instantiate(generator.BigPlatforms[(int)newMode + 1], spawnPosition + new Vector3(7.5f, 0, 0), Quaternion.identity);
 				// From here LevelGenerator.FixedUpdate lays the next big platform once the player
 				// passes x + 2.5.
-				generator.GroundPosition = PCBTwo + new Vector3(2.5f, 0, 0);
+				generator.GroundPosition = spawnPosition + new Vector3(2.5f, 0, 0);
 				UPbufOne = new GameObject[0];
-				PCBTwo = new Vector3(0,0,0);
+				spawnPosition = new Vector3(0,0,0);
 			}
 			else if (oldMode != 0 && newMode == 0) { //to Earth
-				PCBTwo = new Vector3(PCBOne.x, 0, 10);
+				spawnPosition = new Vector3(playerPosition.x, 0, 10);
 				UPbufOne = GameObject.FindGameObjectsWithTag("big_hell");
 				UPbufTwo = GameObject.FindGameObjectsWithTag("big_sky");
 				ReplaceArray(UPbufOne, EarthBG, false);
 				ReplaceArray(UPbufTwo, EarthBG, false);
-				Instantiate(generator.Grounds[0], PCBTwo + new Vector3(0, 0, 0), Quaternion.identity);
-				Instantiate(generator.Grounds[0], PCBTwo + new Vector3(15, 0, 0), Quaternion.identity);
-				generator.GroundPosition = PCBTwo + new Vector3(0, 0, 0);
+				Instantiate(generator.Grounds[0], spawnPosition + new Vector3(0, 0, 0), Quaternion.identity);
+				Instantiate(generator.Grounds[0], spawnPosition + new Vector3(15, 0, 0), Quaternion.identity);
+				generator.GroundPosition = spawnPosition + new Vector3(0, 0, 0);
 				UPbufOne = new GameObject[0];
 				UPbufTwo = new GameObject[0];
-				PCBTwo = new Vector3(0, 0, 0);
+				spawnPosition = new Vector3(0, 0, 0);
 
 			}
-			PCBOne = new Vector3(0, 0, 0);
+			playerPosition = new Vector3(0, 0, 0);
 		}
 	}
 }
