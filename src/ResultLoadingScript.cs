@@ -29,19 +29,19 @@ public class ResultLoadingScript : MonoBehaviour {
 	/// gives бутылку, 112 бутылок, 23 бутылки and 30 бутылок.
 	/// </summary>
 	private string GetBottleName(float num) {
-		float tenSys = num % 100;
-		float difrSys = num % 10;
-		string change = string.Empty;
-		if (tenSys > 4 && tenSys < 21) {
-			change = " бутылок";
-		} else if (difrSys > 1 && difrSys < 5) {
-			change = " бутылки";
-		} else if (difrSys > 4 || difrSys == 0) {
-			change = " бутылок";
-		} else if (difrSys == 1) {
-			change = " бутылку";
+		float lastTwoDigits = num % 100;
+		float lastDigit = num % 10;
+		string bottleName = string.Empty;
+		if (lastTwoDigits > 4 && lastTwoDigits < 21) {
+			bottleName = " бутылок";
+		} else if (lastDigit > 1 && lastDigit < 5) {
+			bottleName = " бутылки";
+		} else if (lastDigit > 4 || lastDigit == 0) {
+			bottleName = " бутылок";
+		} else if (lastDigit == 1) {
+			bottleName = " бутылку";
 		}
-		return change;
+		return bottleName;
 	}
 	
 	// Update is called once per frame
