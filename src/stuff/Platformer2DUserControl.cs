@@ -26,7 +26,6 @@ namespace stuff
         {
             // Read the jump input in Update so button presses aren't missed.
 			if (!m_Jump && !pressedUp && !pressedSpace && !m_Character.paused) {
-				// Read the jump input in Update so button presses aren't missed.
 				m_Jump = Input.GetMouseButtonDown (0);
 				// These reads are skipped while paused, so Move still runs every frame but with
 				// jump false.
