@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, in its order.
+// One test for each thing the game does, in the order a player meets them.
 public class JobTests : GameTest {
 	[Theory]
 	[InlineData("english", "EARLY ACCESS", "Click to continue")]
